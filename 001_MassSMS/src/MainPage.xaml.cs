@@ -151,7 +151,7 @@ namespace Mass_SMS
 
             // ListContactToSend is rebuilt from SelectedItems below; clearing it here keeps it
             // from holding the same contact twice.
-            if (contactList.SelectedItems.Count != 0 && string.IsNullOrEmpty(tempAddress))
+            if (contactList.SelectedItems.Count != 0)
             {
                 ListContactToSend.Clear();
             }
