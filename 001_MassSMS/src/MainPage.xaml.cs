@@ -104,7 +104,9 @@ namespace Mass_SMS
 
         private void contactList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (contactList.SelectedIndex == -1)
+            // A list emptied for a new search keeps the address; an untick of the last contact
+            // does not.
+            if (contactList.SelectedIndex == -1 && contactList.ItemsSource == null)
             {
                 return;
             }
@@ -119,9 +121,13 @@ namespace Mass_SMS
             }
             else
             {
-                return;
+                // An untick adds no contact to check; the address is rebuilt below from those left.
+                temp = null;
+                checkKineOfContact = true;
+                ListContactToSend.Clear();
             }
             // A contact is accepted if any one of its numbers is Mobile.
+            if (temp != null)
             foreach (ContactPhoneNumber pn in temp.PhoneNumbers)
             {
                 if (pn.Kind == PhoneNumberKind.Mobile)
@@ -210,8 +216,7 @@ namespace Mass_SMS
 
         private void button1_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            // Clearing SelectedItems raises SelectionChanged, which returns early because nothing
-            // is added.
+            // Clearing SelectedItems raises SelectionChanged, which rebuilds the address, now empty.
             tempAddress = string.Empty;
             this.toAdd.Text = string.Empty;
             this.ListContactToSend.Clear();

@@ -29,6 +29,8 @@ namespace Telex
             if (isTelexEnable)
             {
                 String Char = e.Key.ToString().ToLower();
+                // A sequence goes on only while its text still stands just before the caret.
+                if (!this.Text.Substring(0, this.SelectionStart).EndsWith(Temp2, StringComparison.OrdinalIgnoreCase)) Temp1 = Temp2 = "";
                 Temp1 += Char;
                 Temp2 += Char;
                 // BinarySearch needs First sorted with the same default comparer, which the
@@ -79,6 +81,7 @@ namespace Telex
             {
                 List<string> list = new List<string>();
                 while (!streamReader.EndOfStream) list.Add(streamReader.ReadLine());
+                list.RemoveAll(line => line.IndexOf('\t') < 0);
                 First = new string[list.Count];
                 Last = new string[list.Count];
                 for (int i = 0; i < list.Count; i++)

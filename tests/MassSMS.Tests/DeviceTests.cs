@@ -68,6 +68,12 @@ namespace MassSMS.Tests
             Assert.Contains("contactList: *0 Nguyen Van An | *1 Tran Thi Binh | 2 Le Hoang Cuong | 3 Pham Minh Duc", screen);
             Assert.Contains("toAdd: Nguyen Van An; Tran Thi Binh; \n", screen);
             Assert.Contains("[SMS] To: 0901111111;0902222222;0912222222;\n", screen);
+
+            // An untick takes the contact off the To line and the address, the last one too.
+            screen = Run("English", "English", "pick contactList 0", "pick contactList 1", "pick contactList 0", "pick contactList 1", "pick contactList 2", "bar 0", "tap button1");
+            string[] toLines = screen.Split('\n').Where(line => line.StartsWith("toAdd: ")).ToArray();
+            Assert.Equal(new[] { "toAdd: ", "toAdd: Nguyen Van An; ", "toAdd: Nguyen Van An; Tran Thi Binh; ", "toAdd: Tran Thi Binh; ", "toAdd: ", "toAdd: Le Hoang Cuong; " }, toLines);
+            Assert.Contains("[SMS] To: 0903333333;\n", screen);
         }
 
         [Fact]
