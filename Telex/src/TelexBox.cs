@@ -10,8 +10,8 @@ namespace Telex
 {
     public class TelexBox : TextBox
     {
-        string[] First, Last;
-        string Temp1 = "", Temp2 = "";
+        string[] RuleKeys, RuleResults;
+        string TypedKeys = "", ShownText = "";
         bool telexEnabled;
         string resourceUrl;
         public bool isTelexEnable{
@@ -28,35 +28,35 @@ namespace Telex
         {
             if (isTelexEnable)
             {
-                String Char = e.Key.ToString().ToLower();
+                String key = e.Key.ToString().ToLower();
                 // A sequence goes on only while its text still stands just before the caret.
-                if (!this.Text.Substring(0, this.SelectionStart).EndsWith(Temp2, StringComparison.OrdinalIgnoreCase)) Temp1 = Temp2 = "";
-                Temp1 += Char;
-                Temp2 += Char;
-                // BinarySearch needs First sorted with the same default comparer, which the
+                if (!this.Text.Substring(0, this.SelectionStart).EndsWith(ShownText, StringComparison.OrdinalIgnoreCase)) TypedKeys = ShownText = "";
+                TypedKeys += key;
+                ShownText += key;
+                // BinarySearch needs RuleKeys sorted with the same default comparer, which the
                 // Array.Sort call in FillHash provides.
-                int i = Array.BinarySearch(First, Temp1);
+                int i = Array.BinarySearch(RuleKeys, TypedKeys);
                 if (i >= 0)
                 {
-                    // The new key is not inserted yet, so select the previous Temp2.Length - 1
-                    // characters before the caret. For example, with Temp2 "aa", one character is
+                    // The new key is not inserted yet, so select the previous ShownText.Length - 1
+                    // characters before the caret. For example, with ShownText "aa", one character is
                     // replaced.
-                    this.Select(this.SelectionStart - Temp2.Length + 1, Temp2.Length - 1);
+                    this.Select(this.SelectionStart - ShownText.Length + 1, ShownText.Length - 1);
 
                     this.SelectedText = "";
-                    // Temp2 takes the converted text so a later key can replace it again, while
-                    // Temp1 keeps the raw keys.
-                    this.SelectedText = Temp2 = Last[i];
+                    // ShownText takes the converted text so a later key can replace it again, while
+                    // TypedKeys keeps the raw keys.
+                    this.SelectedText = ShownText = RuleResults[i];
                     e.Handled = true;
                 }
                 else
                 {
                     i = ~i;
-                    // ~i is the insertion point. If no key there starts with Temp1, no longer
+                    // ~i is the insertion point. If no key there starts with TypedKeys, no longer
                     // match is possible, so the sequence restarts from this key.
-                    if (First.Length == i || First[i].IndexOf(Temp1) != 0)
+                    if (RuleKeys.Length == i || RuleKeys[i].IndexOf(TypedKeys) != 0)
                     {
-                        Temp2 = Temp1 = Char;
+                        ShownText = TypedKeys = key;
                     }
                 }
             }
@@ -82,17 +82,17 @@ namespace Telex
                 List<string> list = new List<string>();
                 while (!streamReader.EndOfStream) list.Add(streamReader.ReadLine());
                 list.RemoveAll(line => line.IndexOf('\t') < 0);
-                First = new string[list.Count];
-                Last = new string[list.Count];
+                RuleKeys = new string[list.Count];
+                RuleResults = new string[list.Count];
                 for (int i = 0; i < list.Count; i++)
                 {
                     // Each line is split at its first tab into key and result.
-                    int s = list[i].IndexOf('\t');
-                    First[i] = list[i].Substring(0, s);
-                    Last[i] = list[i].Substring(s + 1);
+                    int tab = list[i].IndexOf('\t');
+                    RuleKeys[i] = list[i].Substring(0, tab);
+                    RuleResults[i] = list[i].Substring(tab + 1);
                 }
                 // Sorting keys and values together keeps each result paired with its key.
-                Array.Sort(First, Last);
+                Array.Sort(RuleKeys, RuleResults);
             }
             catch (Exception)
             {
