@@ -99,7 +99,7 @@ namespace Mass_SMS
         {
             if (Debugger.IsAttached)
             {
-                // Một ngoại lệ trong trường hợp số ⟨của⟩⟨lượt⟩ quét chưa được xử lý xao ra; ngắt vào trình gỡ lỗi
+                // Một ngoại lệ chưa được xử lý xao ra; ngắt vào trình gỡ lỗi
                 Debugger.Break();
             }
         }
@@ -125,7 +125,7 @@ namespace Mass_SMS
             // Xử lý các ngoại lệ điều hướng
             RootFrame.NavigationFailed += RootFrame_NavigationFailed;
 
-            // Đảm bảo rằng mã này không được lại athực hiện
+            // Đảm bảo rằng mã này không được thực hiện lại
             phoneApplicationInitialized = true;
         }
 

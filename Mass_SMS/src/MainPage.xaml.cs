@@ -111,32 +111,32 @@ namespace Mass_SMS
                 return;
             }
 
-            bool checkKineOfContact = false;
+            bool checkKindOfContact = false;
             string displayContactName = string.Empty;
-            Contact temp;
+            Contact addedContact;
 
             if (e.AddedItems.Count != 0)
             {
-                temp = (Contact)e.AddedItems[0];
+                addedContact = (Contact)e.AddedItems[0];
             }
             else
             {
                 // An untick adds no contact to check; the address is rebuilt below from those left.
-                temp = null;
-                checkKineOfContact = true;
+                addedContact = null;
+                checkKindOfContact = true;
                 ListContactToSend.Clear();
             }
             // A contact is accepted if any one of its numbers is Mobile.
-            if (temp != null)
-            foreach (ContactPhoneNumber pn in temp.PhoneNumbers)
+            if (addedContact != null)
+            foreach (ContactPhoneNumber pn in addedContact.PhoneNumbers)
             {
                 if (pn.Kind == PhoneNumberKind.Mobile)
                 {
-                    checkKineOfContact = true;
+                    checkKindOfContact = true;
                 }
             }
 
-            if (!checkKineOfContact)
+            if (!checkKindOfContact)
             {
                 string msg = string.Empty;
                 switch ((Application.Current as App).CurrentSetting.GUILang)
